@@ -35,10 +35,16 @@ namespace dorvenex.annotator.common
         }
 
         /// <summary>
-        /// Called before every write but has an empty body, so no log file is ever removed.
+        /// Removes the exception logs in ExceptionPath last written more than 30 days ago.
         /// </summary>
         public static void PurgeExceptionDirectory()
         {
+            string strPath = ConfigurationManager.AppSettings["ExceptionPath"];
+            foreach (string strFileName in Directory.GetFiles(string.IsNullOrEmpty(strPath) ? "." : strPath, "Exception*.log"))
+            {
+                if (File.GetLastWriteTime(strFileName) < DateTime.Now.AddDays(-30))
+                    File.Delete(strFileName);
+            }
         }
     }
 }
