@@ -80,9 +80,7 @@ namespace quaveVio
         /// <returns>Scenaro number and title</returns>
         private string getScenario(string filename)
         {
-            // Only backslashes are treated as separators, so a path using forward slashes keeps
-            // its folders in the title.
-            string[] subDirs = filename.Split(new char[]{'\\'});            
+            string[] subDirs = filename.Split(new char[]{'\\', '/'});            
             string n = subDirs[subDirs.Length-1];
 
             StringBuilder scenario = new StringBuilder();
