@@ -61,6 +61,34 @@ namespace dorvenex.annotator.tests
         }
 
         [Fact]
+        public void LocationsButtonReloadsTheMainWindowOnceDone()
+        {
+            using (AnnotatorForm form = new AnnotatorForm(AnnotatedDatabase()))
+            {
+                form.Show();
+                Timer timer = new Timer();
+                timer.Interval = 100;
+                timer.Tick += delegate
+                {
+                    foreach (Form open in Application.OpenForms)
+                    {
+                        if (open is LocationsForm && open.Visible)
+                        {
+                            timer.Stop();
+                            Sample.SelectLocations("D09");
+                            Find<Button>(open, "btnHide").PerformClick();
+                            break;
+                        }
+                    }
+                };
+                timer.Start();
+                Find<Button>(form, "btnLocations").PerformClick();
+                Assert.Equal(5, Find<DataGridView>(form, "grdAnnotations").RowCount);
+                Assert.True(form.Enabled);
+            }
+        }
+
+        [Fact]
         public void LocationsFormShowsSelectsAndClearsTheLocations()
         {
             Sample.Open();

@@ -29,6 +29,7 @@ namespace dorvenex.annotator.client
             grdAnnotations.Name = "grdAnnotations";
             grdAnnotations.Dock = DockStyle.Fill;
             grdAnnotations.ReadOnly = true;
+            btnLocations.Name = "btnLocations";
             btnLocations.Text = "Locations...";
             btnLocations.Click += new EventHandler(btnLocations_Click);
             btnExport.Text = "Export...";
@@ -114,10 +115,14 @@ namespace dorvenex.annotator.client
         }
         private void btnLocations_Click(object sender, EventArgs e)
         {
-            LocationsForm locationsForm = new LocationsForm();
-            locationsForm.FillLocationGrid();
-            locationsForm.SetHeadings();
-            locationsForm.ShowDialog(this);
+            using (LocationsForm locationsForm = new LocationsForm())
+            {
+                locationsForm.FillLocationGrid();
+                locationsForm.SetHeadings();
+                locationsForm.ShowDialog(this);
+                // Done hides the form rather than closing it, and Mono then leaves this window disabled.
+                Enabled = true;
+            }
             //The selected locations decide which patents show.
             FillAnnotationGrid();
         }
