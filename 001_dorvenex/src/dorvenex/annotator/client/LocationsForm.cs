@@ -255,6 +255,8 @@ namespace dorvenex.annotator.client
                         locationBL.InsertSelectedLocations(arlToAdd);
                     }
                 }
+                // Mono's grid doesn't repaint a cell when only its Style.BackColor changes.
+                grdLocations.Invalidate();
             }
             catch (Exception exc)
             {
@@ -280,6 +282,8 @@ namespace dorvenex.annotator.client
                         locationBL.DeleteSpecifiedSelectedLocations(arlToAdd);
                     }
                 }
+                // Mono's grid doesn't repaint a cell when only its Style.BackColor changes.
+                grdLocations.Invalidate();
             }
             catch (Exception exc)
             {
