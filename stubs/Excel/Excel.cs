@@ -68,7 +68,12 @@ namespace Microsoft.Office.Interop.Excel
 
         public Range get_Range(object Cell1, object Cell2)
         {
-            return new Range(Cell2 == Type.Missing ? sheet.Range((string)Cell1) : sheet.Range((string)Cell1 + ":" + (string)Cell2));
+            if (Cell2 == Type.Missing) return new Range(sheet.Range((string)Cell1));
+            // As in Excel, the two cells are opposite corners in either order: E2 to D2 is D2:E2
+            IXLRangeAddress address = sheet.Range((string)Cell1 + ":" + (string)Cell2).RangeAddress;
+            IXLAddress first = address.FirstAddress, last = address.LastAddress;
+            return new Range(sheet.Range(Math.Min(first.RowNumber, last.RowNumber), Math.Min(first.ColumnNumber, last.ColumnNumber),
+                Math.Max(first.RowNumber, last.RowNumber), Math.Max(first.ColumnNumber, last.ColumnNumber)));
         }
     }
 

@@ -145,7 +145,13 @@ namespace dorvenex.annotator.tests
             domain.SetData("Database", AnnotatedDatabase());
             domain.SetData("FileName", strFileName);
             domain.DoCallBack(Export);
+            // With no specification, the group header's range runs from E2 back to D2
+            string strEmptyFileName = Path.Combine(Path.GetDirectoryName(strFileName), "Scenario 0.xlsx");
+            domain.SetData("Database", Sample.NewDatabase());
+            domain.SetData("FileName", strEmptyFileName);
+            domain.DoCallBack(Export);
             AppDomain.Unload(domain);
+            Assert.Equal("Scenario 0", new XLWorkbook(new MemoryStream(File.ReadAllBytes(strEmptyFileName))).Worksheet(1).Cell("B1").GetString());
 
             IXLWorksheet ws = new XLWorkbook(new MemoryStream(File.ReadAllBytes(strFileName))).Worksheet(1);
             Assert.Equal("Scenario 7", ws.Cell("B1").GetString());
