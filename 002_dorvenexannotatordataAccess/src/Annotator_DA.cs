@@ -554,6 +554,7 @@ namespace dorvenex.annotator.dataAccess {
                     } else {
                         strSQLStatement = "qryInsertCriteria";
                     }
+                    reader.Close();
                     if (!strSQLStatement.Equals(string.Empty)) {
                         al.Clear();
                         al.Add(paraSpecNo);
@@ -591,7 +592,7 @@ namespace dorvenex.annotator.dataAccess {
             paraSpecNo.Value = specNo;
             paraRankNo.Value = rankNo;
             paraCriteriaNo.Value = criteriaNo;
-            paraCriteriaDescription.Value = criteriaDescription.ToString();
+            paraCriteriaDescription.Value = criteriaDescription ?? string.Empty;
             al.Add(paraSpecNo);
             al.Add(paraRankNo);
             al.Add(paraCriteriaNo);
@@ -617,6 +618,7 @@ namespace dorvenex.annotator.dataAccess {
                 keys[0] = criteria.Columns["SpecNo"];
                 keys[1] = criteria.Columns["RankNo"];
                 keys[2] = criteria.Columns["CriteriaNo"];
+                criteria.PrimaryKey = keys;
             } catch (Exception e) {
                 Exceptions.LogException(e);
             }
