@@ -50,6 +50,9 @@ namespace Microsoft.Office.Interop.Excel
                 File.WriteAllBytes((string)Filename, ms.ToArray());
             }
         }
+
+        // Closes the workbook unsaved: the file keeps what SaveAs last wrote
+        public void Close(object SaveChanges, object Filename, object RouteWorkbook) { workbook.Dispose(); }
     }
 
     public class Sheets

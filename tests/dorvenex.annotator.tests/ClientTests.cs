@@ -121,6 +121,16 @@ namespace dorvenex.annotator.tests
                 Assert.Equal(100, bl.GetSelectedLocations().Rows.Count);
                 Find<Button>(form, "btnClearAll").PerformClick();
                 Assert.Empty(bl.GetSelectedLocations().Rows);
+
+                // A row header's double click toggles row B, then a column header's toggles column 2
+                MouseEventArgs doubleClick = new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0);
+                typeof(LocationsForm).GetMethod("grdLocations_RowHeaderMouseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form, new object[] { grid, new DataGridViewCellMouseEventArgs(-1, 1, 0, 0, doubleClick) });
+                Assert.Equal(10, bl.GetSelectedLocations().Rows.Count);
+                typeof(LocationsForm).GetMethod("grdLocations_ColumnHeaderMouseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form, new object[] { grid, new DataGridViewCellMouseEventArgs(2, -1, 0, 0, doubleClick) });
+                Assert.Equal(18, bl.GetSelectedLocations().Rows.Count);
+                Assert.Empty(bl.GetSelectedLocations().Select("Location = 'B02'"));
                 Find<Button>(form, "btnHide").PerformClick();
                 Assert.False(form.Visible);
             }

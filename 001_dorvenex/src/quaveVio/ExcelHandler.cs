@@ -41,35 +41,44 @@ namespace quaveVio
 			// Get the directory of the .exe file of application being used to generate report
 			String path = AppDomain.CurrentDomain.BaseDirectory;
 			
-            // specifies file to use as an Excel Template
-		    Workbook wb = xl.Workbooks.Add(path + TEMPLATE_FILE);
-            Worksheet ws = ((Worksheet)wb.Worksheets[1]);
-
-            // Builds header for report
-            buildReportHeaders(source, specNames, ws);
-
-            // Builds body of report
-            buildReportBody(source, ws, colors);
-
-            // Removes any unwanted information from report
-            cleanUp(ws, source.ColumnCount - 1, source.RowCount + 3);
-
-            // Inserts sceanrio value into report
-            ws.Cells[1, 2] = getScenario(filename);
-
+			Workbook wb = null;
 			try
 			{
-				// turn off save alert
-				xl.DisplayAlerts = false;
-				wb.SaveAs(filename, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, XlSaveAsAccessMode.xlExclusive, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
+                // specifies file to use as an Excel Template
+			    wb = xl.Workbooks.Add(path + TEMPLATE_FILE);
+                Worksheet ws = ((Worksheet)wb.Worksheets[1]);
+
+                // Builds header for report
+                buildReportHeaders(source, specNames, ws);
+
+                // Builds body of report
+                buildReportBody(source, ws, colors);
+
+                // Removes any unwanted information from report
+                cleanUp(ws, source.ColumnCount - 1, source.RowCount + 3);
+
+                // Inserts sceanrio value into report
+                ws.Cells[1, 2] = getScenario(filename);
+
+				try
+				{
+					// turn off save alert
+					xl.DisplayAlerts = false;
+					wb.SaveAs(filename, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, XlSaveAsAccessMode.xlExclusive, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
+				}
+				finally
+				{
+					xl.DisplayAlerts = dsp_alert;
+				}
 			}
 			finally
 			{
-				xl.DisplayAlerts = dsp_alert;
+				// Even when building or saving the report throws, the workbook is closed unsaved and
+				// Quit ends the Excel instance created in the constructor, so each ExcelHandler serves
+				// only one export.
+				if (wb != null) wb.Close(false, Type.Missing, Type.Missing);
+				xl.Quit();
 			}
-			// Quit ends the Excel instance created in the constructor, so each ExcelHandler serves
-			// only one export.
-			xl.Quit();
 		    
 		}
 

@@ -175,6 +175,7 @@ namespace dorvenex.annotator.client
                     iLinePosition = iLinePosition + 12;
                     strColumnHeading = (string[])arlColumnHeadings[iColumnHeadingCounter];
                     g.DrawString(strColumnHeading[1], font, solidBrushText, iLinePosition, 1, format);
+                    format.Dispose();
                     iLinePosition = iLinePosition + 28;
                     g.DrawLine(pen, iLinePosition, 2, iLinePosition, 156);
                 }
@@ -297,8 +298,10 @@ namespace dorvenex.annotator.client
                 //Allow the whole of a row to be toggled.
                 int iRow = e.RowIndex;
                 string strTag;
-                // Unlike a cell click, this toggle changes only the grid tags and colours. No
-                // Locations_BL call is made.
+                // As with a cell click, the toggled locations are stored through Locations_BL.
+                Locations_BL locationBL = new Locations_BL();
+                ArrayList arlToAdd = new ArrayList();
+                ArrayList arlToDelete = new ArrayList();
                 for (int iColumnCounter = 1; iColumnCounter <= 10;iColumnCounter++)
                 {
                     strTag = grdLocations.Rows[iRow].Cells[iColumnCounter].Tag.ToString();
@@ -306,13 +309,17 @@ namespace dorvenex.annotator.client
                     {
                         grdLocations.Rows[iRow].Cells[iColumnCounter].Tag = "1";
                         grdLocations.Rows[iRow].Cells[iColumnCounter].Style.BackColor = Color.Blue;
+                        arlToAdd.Add(grdLocations.Rows[iRow].Cells[iColumnCounter].Value);
                     } 
                     else
                     {
                         grdLocations.Rows[iRow].Cells[iColumnCounter].Tag = string.Empty;
                         grdLocations.Rows[iRow].Cells[iColumnCounter].Style.BackColor = Color.White;
+                        arlToDelete.Add(grdLocations.Rows[iRow].Cells[iColumnCounter].Value);
                     }
                 }
+                locationBL.InsertSelectedLocations(arlToAdd);
+                locationBL.DeleteSpecifiedSelectedLocations(arlToDelete);
             }
             catch (Exception exc)
             {
@@ -326,7 +333,10 @@ namespace dorvenex.annotator.client
                  //Allow the whole of a column to be toggled.
                 int iColumn = e.ColumnIndex;
                 string strTag;
-                // Like the row toggle, this only changes the grid and makes no Locations_BL call.
+                // Like the row toggle, this stores the toggled locations through Locations_BL.
+                Locations_BL locationBL = new Locations_BL();
+                ArrayList arlToAdd = new ArrayList();
+                ArrayList arlToDelete = new ArrayList();
                 for (int iRowCounter = 0; iRowCounter < 10;iRowCounter++)
                 {
                     strTag = grdLocations.Rows[iRowCounter].Cells[iColumn].Tag.ToString();
@@ -334,13 +344,17 @@ namespace dorvenex.annotator.client
                     {
                         grdLocations.Rows[iRowCounter].Cells[iColumn].Tag = "1";
                         grdLocations.Rows[iRowCounter].Cells[iColumn].Style.BackColor = Color.Blue;
+                        arlToAdd.Add(grdLocations.Rows[iRowCounter].Cells[iColumn].Value);
                     } 
                     else
                     {
                         grdLocations.Rows[iRowCounter].Cells[iColumn].Tag = string.Empty;
                         grdLocations.Rows[iRowCounter].Cells[iColumn].Style.BackColor = Color.White;
+                        arlToDelete.Add(grdLocations.Rows[iRowCounter].Cells[iColumn].Value);
                     }
                 }
+                locationBL.InsertSelectedLocations(arlToAdd);
+                locationBL.DeleteSpecifiedSelectedLocations(arlToDelete);
             }
             catch (Exception exc)
             {
