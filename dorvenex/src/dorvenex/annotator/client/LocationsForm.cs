@@ -45,24 +45,21 @@ namespace dorvenex.annotator.client
                 string strRows = "ABCDEFGHIJ";
                 //Build the location code for each cell from the row letter and the column number.
                 string strLocationCode;
-                short sColumnCounter;
-                string strTemp;
+                short sCurrentRow;
+                string strRowLetter;
                 short sCurrentColumn;
-                string strCurrentLocation;
-                string strCurrentLocationTag;
                 DataRow row;
-                for (sColumnCounter = 0; sColumnCounter < 10; sColumnCounter++)
+                for (sCurrentRow = 0; sCurrentRow < 10; sCurrentRow++)
                 {
-                    strTemp = strRows.Substring(sColumnCounter, 1);
+                    strRowLetter = strRows.Substring(sCurrentRow, 1);
                     for (sCurrentColumn = 1; sCurrentColumn <= 10; sCurrentColumn++)
                     {
                         // Builds the location code from the row letter and a two-digit column
                         // number; e.g. row 2, column 7 gives "07" and then "C07", while column 10
-                        // gives "010", whose last two characters make "C10". Here sColumnCounter
-                        // walks grid rows and sCurrentColumn walks cells 1 to 10.
+                        // gives "010", whose last two characters make "C10".
                         strLocationCode = "0" + sCurrentColumn.ToString();
-                        strLocationCode = strTemp + strLocationCode.Substring(strLocationCode.Length - 2);
-                        grdLocations.Rows[sColumnCounter].Cells[sCurrentColumn].Value = strLocationCode;
+                        strLocationCode = strRowLetter + strLocationCode.Substring(strLocationCode.Length - 2);
+                        grdLocations.Rows[sCurrentRow].Cells[sCurrentColumn].Value = strLocationCode;
                         //Now look for it in the locations table.
                         //If it is found it must have been previously set.
                         row = dtblSelectedLocations.Rows.Find(strLocationCode);
@@ -71,13 +68,13 @@ namespace dorvenex.annotator.client
                             // A Tag of "1" marks a selected location and string.Empty a cleared
                             // one, and the back colour mirrors it. The click and toggle handlers
                             // read Tag, so it must be set here first.
-                            grdLocations.Rows[sColumnCounter].Cells[sCurrentColumn].Tag = string.Empty;
-                            grdLocations.Rows[sColumnCounter].Cells[sCurrentColumn].Style.BackColor = Color.White;
+                            grdLocations.Rows[sCurrentRow].Cells[sCurrentColumn].Tag = string.Empty;
+                            grdLocations.Rows[sCurrentRow].Cells[sCurrentColumn].Style.BackColor = Color.White;
                         }
                         else
                         {
-                            grdLocations.Rows[sColumnCounter].Cells[sCurrentColumn].Tag = "1";
-                            grdLocations.Rows[sColumnCounter].Cells[sCurrentColumn].Style.BackColor = Color.Blue;
+                            grdLocations.Rows[sCurrentRow].Cells[sCurrentColumn].Tag = "1";
+                            grdLocations.Rows[sCurrentRow].Cells[sCurrentColumn].Style.BackColor = Color.Blue;
                         }
                     }
                 }
@@ -121,7 +118,7 @@ namespace dorvenex.annotator.client
                         //Also assign to the grid while we are here.
                         grdLocations.Rows[iRowIndex].Cells[0].Value = strSplit[0].Trim();
                     }
-                    if (strTermCode.ToString().Substring(0, 1).Equals("A"))
+                    if (strTermCode.Substring(0, 1).Equals("A"))
                     {
                         // The column heading is the part after the first '&'. Any third part is
                         // rejoined, so "x & y & z" gives "y & z". A definition with no '&' throws
@@ -198,33 +195,33 @@ namespace dorvenex.annotator.client
             {
                 //Use a specific service to capture the information that the user has specified a particular cell on the grid, and set of deselect the particular location.
                 int iRow = e.RowIndex;
-                int iColumnt = e.ColumnIndex;
+                int iColumn = e.ColumnIndex;
                 // Column 0 holds the row headings, and a negative row index is a header, so
                 // neither counts as a location.
-                if(iRow >= 0 && iColumnt > 0)
+                if(iRow >= 0 && iColumn > 0)
                 {
                     Locations_BL locationBL = new Locations_BL();
                     ArrayList arlToAdd = new ArrayList();
                     // If FillLocationGrid has not set Tag, this throws, the exception is logged,
                     // and nothing changes.
-                    string strOldTag = grdLocations.Rows[iRow].Cells[iColumnt].Tag.ToString();
-			        arlToAdd.Add(grdLocations.Rows[iRow].Cells[iColumnt].Value);
+                    string strOldTag = grdLocations.Rows[iRow].Cells[iColumn].Tag.ToString();
+			        arlToAdd.Add(grdLocations.Rows[iRow].Cells[iColumn].Value);
                     if(strOldTag.Equals("1"))
                     {
-                        grdLocations.Rows[iRow].Cells[iColumnt].Tag = string.Empty;
-                        grdLocations.Rows[iRow].Cells[iColumnt].Style.BackColor = Color.White;
+                        grdLocations.Rows[iRow].Cells[iColumn].Tag = string.Empty;
+                        grdLocations.Rows[iRow].Cells[iColumn].Style.BackColor = Color.White;
                         // The clicked cell stays selected, so its selection colour has to change
                         // too, or it would keep the default white highlight.
-                        grdLocations.Rows[iRow].Cells[iColumnt].Style.SelectionBackColor  = Color.White;
+                        grdLocations.Rows[iRow].Cells[iColumn].Style.SelectionBackColor  = Color.White;
                         // The grid is updated before the service call, so if the call fails the
                         // cell shows a state that was not stored.
                         locationBL.DeleteSpecifiedSelectedLocations(arlToAdd);       
                     }
                     else
                     {
-                        grdLocations.Rows[iRow].Cells[iColumnt].Tag = "1";
-                        grdLocations.Rows[iRow].Cells[iColumnt].Style.BackColor = Color.Blue;
-                        grdLocations.Rows[iRow].Cells[iColumnt].Style.SelectionBackColor = Color.Blue;
+                        grdLocations.Rows[iRow].Cells[iColumn].Tag = "1";
+                        grdLocations.Rows[iRow].Cells[iColumn].Style.BackColor = Color.Blue;
+                        grdLocations.Rows[iRow].Cells[iColumn].Style.SelectionBackColor = Color.Blue;
                         locationBL.InsertSelectedLocations(arlToAdd);
                     }
                 }
@@ -269,18 +266,18 @@ namespace dorvenex.annotator.client
             try
             {
                 Locations_BL locationBL = new Locations_BL();
-                ArrayList arlToAdd = new ArrayList();
+                ArrayList arlToDelete = new ArrayList();
                 // Same per-cell pattern as Select All, deleting each code in turn.
                 for (int iRow = 0; iRow < 10; iRow ++)
                 {
                    for (int iColumn = 1; iColumn <= 10; iColumn++)
                         {
-                        arlToAdd.Clear();
+                        arlToDelete.Clear();
                         grdLocations.Rows[iRow].Cells[iColumn].Tag = string.Empty;
                         grdLocations.Rows[iRow].Cells[iColumn].Style.BackColor = Color.White;
                         grdLocations.Rows[iRow].Cells[iColumn].Style.SelectionBackColor = Color.White;
-                        arlToAdd.Add(grdLocations.Rows[iRow].Cells[iColumn].Value);
-                        locationBL.DeleteSpecifiedSelectedLocations(arlToAdd);
+                        arlToDelete.Add(grdLocations.Rows[iRow].Cells[iColumn].Value);
+                        locationBL.DeleteSpecifiedSelectedLocations(arlToDelete);
                     }
                 }
                 // Mono's grid doesn't repaint a cell when only its Style.BackColor changes.
