@@ -90,11 +90,11 @@ namespace quaveVio
         private string getScenario(string filename)
         {
             string[] subDirs = filename.Split(new char[]{'\\', '/'});            
-            string n = subDirs[subDirs.Length-1];
+            string name = subDirs[subDirs.Length-1];
 
             StringBuilder scenario = new StringBuilder();
 
-            string[] split = n.Split(new char[] { '.' });
+            string[] split = name.Split(new char[] { '.' });
 
             // A name with no dot is used whole. Otherwise only the last extension is dropped, so
             // "Run 3.v2.xlsx" becomes "Run 3.v2".
@@ -157,7 +157,7 @@ namespace quaveVio
             // The group header spans columns 5 through 4 + specNames.Length - 1. With three names
             // that is E2:F2, matching the two spec columns filled above.
             formatRangeAsHeader(ws.get_Range("E2", columnLetter(4+specNames.Length-1) + "2"));
-            ((Microsoft.Office.Interop.Excel.Range)ws.get_Range("E2", Type.Missing)).HorizontalAlignment = XlHAlign.xlHAlignCenter;
+            ws.get_Range("E2", Type.Missing).HorizontalAlignment = XlHAlign.xlHAlignCenter;
 
         }
 
@@ -247,8 +247,8 @@ namespace quaveVio
                 // (columnNumber - 1) / 26 is already integer division. With 28 this gives 1, so
                 // 'A'; (28 - 1) % 26 = 1 gives 'B', so "AB". Above 702 (ZZ) the first character is
                 // no longer a letter.
-                char column1 = (char)((int)Conversion.Int((double)((columnNumber - 1) / 26)) + 64);
-                char column2 = (char)((int)((columnNumber - 1) % 26) + 65);
+                char column1 = (char)(Conversion.Int((columnNumber - 1) / 26) + 64);
+                char column2 = (char)((columnNumber - 1) % 26 + 65);
 				return column1.ToString() + column2.ToString();				
 			}
 			else
