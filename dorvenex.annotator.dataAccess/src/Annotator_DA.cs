@@ -56,12 +56,12 @@ namespace dorvenex.annotator.dataAccess {
                         al.Add(paraSpecNo);
 
                         // get the specification no
-                        string stSQLStatement = string.Empty;
-                        object intSpecNo = ExecuteScalarCommand("qryGetSpecNo", al);
-                        if (intSpecNo != null && !intSpecNo.Equals(DBNull.Value)) {
-                            stSQLStatement = "qryUpdateSpecifications";
+                        string strSQLStatement = string.Empty;
+                        object objSpecNo = ExecuteScalarCommand("qryGetSpecNo", al);
+                        if (objSpecNo != null && !objSpecNo.Equals(DBNull.Value)) {
+                            strSQLStatement = "qryUpdateSpecifications";
                         } else {
-                            stSQLStatement = "qryInsertSpecifications";
+                            strSQLStatement = "qryInsertSpecifications";
                         }
 
                         al.Clear();
@@ -69,7 +69,7 @@ namespace dorvenex.annotator.dataAccess {
                         al.Add(paraTitle);
                         al.Add(paraDescription);
 
-                        intRetVal += ExecuteNonQueryCommand(stSQLStatement, al);
+                        intRetVal += ExecuteNonQueryCommand(strSQLStatement, al);
                     }
                 }
             } catch (Exception e) {
