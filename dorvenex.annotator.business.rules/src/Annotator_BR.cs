@@ -12,15 +12,15 @@ namespace dorvenex.annotator.business.rules
             int iRet = 0;
             try
             {
-                Locations_DA r = new Locations_DA();
-                DataTable dt = r.GetPatentCrossTabLocations();
-                DataTable dt2 = r.GetTableSchema("PatentLocationIdx");
+                Locations_DA locationsDA = new Locations_DA();
+                DataTable dtbPatentLocations = locationsDA.GetPatentCrossTabLocations();
+                DataTable dtbPatentLocationIdx = locationsDA.GetTableSchema("PatentLocationIdx");
 
                 int PatentCrossTabId = 0;
                 string[] sLocations;
 
                 //For each row in patent cross tab
-                foreach (DataRow dr in dt.Rows)
+                foreach (DataRow dr in dtbPatentLocations.Rows)
                 {
                     // A PatentCrossTabId that does not parse as an int throws, which skips the
                     // save and returns zero.
@@ -34,14 +34,14 @@ namespace dorvenex.annotator.business.rules
                         // Each piece of the split becomes its own row, with no trimming, so spaces
                         // after commas stay in the stored location. An empty location gives one
                         // row with an empty string.
-                        DataRow dr2 = dt2.NewRow();
-                        dr2["PatentCrossTabId"] = PatentCrossTabId;    
-                        dr2["Location"] = sLocations[i];
-                        dt2.Rows.Add (dr2);
+                        DataRow drLocation = dtbPatentLocationIdx.NewRow();
+                        drLocation["PatentCrossTabId"] = PatentCrossTabId;    
+                        drLocation["Location"] = sLocations[i];
+                        dtbPatentLocationIdx.Rows.Add (drLocation);
                     }
                 }
                 // Rows are only saved once every record is split, in a single batch.
-                iRet = r.SavePatentLocationIdx(dt2);
+                iRet = locationsDA.SavePatentLocationIdx(dtbPatentLocationIdx);
             }
             catch (Exception ex)
             {
